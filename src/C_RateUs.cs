@@ -169,6 +169,7 @@ public class C_RateUs : MonoBehaviour
     IEnumerator _Mgla(bool _MglaSwich)
     {
         f_setTheLabel();
+        AudioSource.PlayClipAtPoint(m_CurentClip, Vector3.zero);
         ml_buttonList[0].enabled = false;
         ml_buttonList[1].enabled = false;
         m_BoxCollBlock.enabled = true;
