@@ -337,14 +337,16 @@ namespace UnityEngine
 
         public Ray ScreenPointToRay(Vector3 position)
         {
-            return new Ray { origin = ScreenToWorldPoint(position), direction = new Vector3(0, 0, 1) };
+            return new Ray { origin = ScreenToWorldPoint(position) };
         }
     }
 
+    /// <summary>
+    /// A ray from the camera, along +z.
+    /// </summary>
     public struct Ray
     {
         public Vector3 origin;
-        public Vector3 direction;
     }
 
     public struct RaycastHit
@@ -489,7 +491,7 @@ namespace UnityEngine
         public static float volume = 1;
     }
 
-    public class AudioSource : Behaviour
+    public static class AudioSource
     {
         public static void PlayClipAtPoint(AudioClip clip, Vector3 position)
         {
