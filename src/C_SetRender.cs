@@ -10,7 +10,8 @@ public class C_SetRender : MonoBehaviour {
 	/// </summary>
 	void Start() 
     {
-        gameObject.GetComponent<ParticleSystem>().renderer.sortingLayerID = OrderinLayer;
+        gameObject.GetComponent<ParticleSystem>().renderer.sortingLayerName = sortLayer;
+        gameObject.GetComponent<ParticleSystem>().renderer.sortingOrder = OrderinLayer;
 	}
 	
 }

@@ -296,7 +296,8 @@ namespace UnityEngine
 
     public class Renderer : Component
     {
-        public int sortingLayerID;
+        public string sortingLayerName;
+        public int sortingOrder;
     }
 
     public class SpriteRenderer : Renderer

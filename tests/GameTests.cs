@@ -234,9 +234,11 @@ public class GameTests
     }
 
     [Fact]
-    public void ParticleRenderer_TakesItsSortingLayerFromOrderInLayer()
+    public void ParticleRenderer_TakesItsSortingLayerAndOrder()
     {
         f_Run(true, "en_US.UTF-8", k_Menu, "click 340 110", "wait 2");
-        Assert.Equal(5, f_Get("Particles").GetComponent<ParticleSystem>().renderer.sortingLayerID);
+        Renderer _renderer = f_Get("Particles").GetComponent<ParticleSystem>().renderer;
+        Assert.Equal("Front", _renderer.sortingLayerName);
+        Assert.Equal(5, _renderer.sortingOrder);
     }
 }
