@@ -6,7 +6,7 @@ public class buttonScale : MonoBehaviour
 
 	void Start ()
 	{
-		transform.localScale = new Vector3(1,1,1);
+		transform.localScale = Vector3.one;
 	}
     /// <summary>
     /// Brief press feedback: 93% size for 0.13 s, then back to full size.
@@ -15,7 +15,7 @@ public class buttonScale : MonoBehaviour
     {
         transform.localScale = new Vector3(0.93f, 0.93f, 1);
         yield return new WaitForSeconds(0.13f);
-        transform.localScale = new Vector3(1, 1, 1);
+        transform.localScale = Vector3.one;
     }
 	public void buttonClick()
 	{
