@@ -74,7 +74,7 @@ public class C_Part : MonoBehaviour
             transform.position = Vector3.MoveTowards(transform.position, dest.position, Time.deltaTime*15f);
             yield return null;
         }
-        dest.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 1);
+        dest.GetComponent<SpriteRenderer>().color = Color.white;
         Destroy(this.gameObject);
     }
 

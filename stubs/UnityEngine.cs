@@ -303,7 +303,7 @@ namespace UnityEngine
     public class SpriteRenderer : Renderer
     {
         public Sprite sprite;
-        public Color color = new Color(1, 1, 1, 1);
+        public Color color = Color.white;
     }
 
     public class TextMesh : Component
@@ -439,6 +439,8 @@ namespace UnityEngine
             this.b = b;
             this.a = a;
         }
+
+        public static Color white { get { return new Color(1, 1, 1, 1); } }
 
         public override string ToString()
         {

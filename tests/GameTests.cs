@@ -204,7 +204,7 @@ public class GameTests
         f_Drag(1, 1);
         Assert.Contains("PlayClipAtPoint drop", f_Printed());
         Assert.Null(f_Get("Part" + _id + "_1"));
-        Assert.Equal(new Color(1, 1, 1, 1), f_Get("Outline" + _id + "_1").GetComponent<SpriteRenderer>().color);
+        Assert.Equal(Color.white, f_Get("Outline" + _id + "_1").GetComponent<SpriteRenderer>().color);
     }
 
     [Fact]
