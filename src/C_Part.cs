@@ -44,7 +44,6 @@ public class C_Part : MonoBehaviour
         {
             transform.localScale = Vector3.one;
         }
-        transform.position=new Vector3(transform.position.x, transform.position.y, transform.position.z);
         return this;
     }
 
