@@ -197,8 +197,7 @@ public class C_RateUs : MonoBehaviour
         }
         if (f_GetKey(k_Rate) >= 0)
         {
-            int _cou = 0;
-            _cou = f_GetKey(k_Rate);
+            int _cou = f_GetKey(k_Rate);
             _cou++;
             f_SetKey(k_Rate, _cou);
         }
